@@ -55,6 +55,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
             set
             {
                 isLock = value;
+                TransformBehavior.Locked = value;
                 RaisePropertyChanged("IsLock");
             }
         }
