@@ -42,16 +42,16 @@ namespace LanleVel.Controls.PictureCompare.Helpers
                 // 如果当前地址与缓存地址不同，需要重新进行计算
                 if (_path != path)
                 {
-                    // Only the last path is remembered. Asking again for the same path returns the
-                    // stored width and height without opening the file.
-                    _path = path;
+                    // Only the last path read in full is remembered. Asking again for the same path
+                    // returns the stored width and height without opening the file.
                     using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+                    using (System.Drawing.Image bitmap = System.Drawing.Image.FromStream(fs))
                     {
-                        System.Drawing.Image bitmap = System.Drawing.Image.FromStream(fs);
                         width = bitmap.Width;
                         height = bitmap.Height;
                         _width = width;
                         _height = height;
+                        _path = path;
                      }
                 }
                 else

@@ -332,10 +332,10 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
 
             // 进行图片导入
             TEMP.Clear();
-            // PictureCollection[i] is indexed by the file's position, so files should hold at most
-            // six paths. FileInfo.Length throws FileNotFoundException for a path that does not
+            // PictureCollection[i] is indexed by the file's position, so only the first six paths
+            // are loaded. FileInfo.Length throws FileNotFoundException for a path that does not
             // exist.
-            for (int i = 0; i < files.Count; i++)
+            for (int i = 0; i < files.Count && i < this.PictureCollection.Count; i++)
             {
                 FileInfo fi = new FileInfo(files[i]);
                 // An empty file still takes a slot in TEMP, which keeps TEMP[i] aligned with

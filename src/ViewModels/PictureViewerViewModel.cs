@@ -800,10 +800,9 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         {
             try
             {
-                // File.Open with only a FileMode asks for read and write access with no sharing. A
-                // read-only file, or one another process holds open, therefore ends in the catch
-                // and returns null.
-                using (FileStream file = File.Open(filePath, FileMode.Open))
+                // The file is opened for reading only and shared, so a read-only file, or one
+                // another process holds open, is still read.
+                using (FileStream file = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (BinaryReader reader = new BinaryReader(file))
                     {
