@@ -354,10 +354,10 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
                     File.Copy(files[i], tempFilePath, true);
                     TEMP.Add(tempFilePath);
                     this.PictureCollection[i].FilePath = this.TEMP[i];
-                    // The ScreenFilePath setter shortens the path. ToooltipFilepath keeps the full
+                    // The ScreenFilePath setter shortens the path. TooltipFilePath keeps the full
                     // path, which the previous and next picture commands use to find the folder.
                     this.PictureCollection[i].ScreenFilePath = files[i];
-                    this.PictureCollection[i].ToooltipFilepath = files[i];
+                    this.PictureCollection[i].TooltipFilePath = files[i];
                     // This is set directly here; IsLock is still false while the constructor runs.
                     this.PictureCollection[i].IsEnable = true;
                     this.PictureCollection[i].RaiseSource(this.PictureCollection[i].FilePath);

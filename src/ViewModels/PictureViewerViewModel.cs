@@ -131,24 +131,24 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         }
 
         /// <summary>
-        /// The toooltipFilepath
+        /// The tooltipFilePath
         /// </summary>
-        private string toooltipFilepath;
+        private string tooltipFilePath;
         /// <summary>
-        /// Gets or sets the toooltip filepath.
+        /// Gets or sets the tooltip file path.
         /// </summary>
-        /// <value>The toooltip filepath.</value>
-        public string ToooltipFilepath
+        /// <value>The tooltip file path.</value>
+        public string TooltipFilePath
         {
             get
             {
-                return this.toooltipFilepath;
+                return this.tooltipFilePath;
             }
 
             set
             {
-                this.toooltipFilepath = value;
-                this.RaisePropertyChanged("ToooltipFilepath");
+                this.tooltipFilePath = value;
+                this.RaisePropertyChanged("TooltipFilePath");
             }
         }
 
@@ -621,7 +621,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
                     // The display and tooltip show the picked original, while the viewer loads the
                     // temp copy.
                     this.ScreenFilePath = openFileDialog1.FileName;
-                    this.ToooltipFilepath = openFileDialog1.FileName;
+                    this.TooltipFilePath = openFileDialog1.FileName;
                     this.NewFileMethod(tempFilePath);
                 }
             }, null);
@@ -631,11 +631,11 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
             {
                 this.Files = new List<string>();
                 this.Files.Clear();
-                // The folder is ToooltipFilepath up to and including its last backslash, so
-                // ToooltipFilepath must be a full path. Neighbours follow the order
+                // The folder is TooltipFilePath up to and including its last backslash, so
+                // TooltipFilePath must be a full path. Neighbours follow the order
                 // Directory.EnumerateFiles returns, which need not be sorted. Matching compares
                 // whole strings, case-sensitively.
-                var name = ToooltipFilepath.Substring(0, ToooltipFilepath.LastIndexOf("\\") + 1);
+                var name = TooltipFilePath.Substring(0, TooltipFilePath.LastIndexOf("\\") + 1);
                 var filespath = Directory.EnumerateFiles(name, @"*.*");
                 foreach (var item in filespath)
                 {
@@ -648,14 +648,14 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
                 // first file nothing happens.
                 for (int j = 1; j < this.Files.Count; j++)
                 {
-                    if (this.Files[j].Equals(ToooltipFilepath) && j - 1 >= 0)
+                    if (this.Files[j].Equals(TooltipFilePath) && j - 1 >= 0)
                     {
                         var suffix = ".jpg";
                         // 为进行绑定
                         var temp = Guid.NewGuid().ToString().ToUpper();
                         var tempFilePath = Path.GetTempPath() + temp + suffix;
                         File.Copy(Files[j - 1], tempFilePath, true);
-                        ToooltipFilepath = this.Files[j - 1];
+                        TooltipFilePath = this.Files[j - 1];
                         ScreenFilePath = this.Files[j - 1];
                         // This goes through NewFileMethod, so the middle button is collapsed.
                         // NextPictureCommand reloads directly and leaves the middle button as it
@@ -672,7 +672,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
             {
                 this.Files = new List<string>();
                 this.Files.Clear();
-                var name = ToooltipFilepath.Substring(0, ToooltipFilepath.LastIndexOf("\\") + 1);
+                var name = TooltipFilePath.Substring(0, TooltipFilePath.LastIndexOf("\\") + 1);
                 var filespath = Directory.EnumerateFiles(name, @"*.*");
                 foreach (var item in filespath)
                 {
@@ -685,7 +685,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
                 // ends the command.
                 for (int j = 0; j < Files.Count; j++)
                 {
-                    if (Files[j].Equals(ToooltipFilepath) && j + 1 < Files.Count)
+                    if (Files[j].Equals(TooltipFilePath) && j + 1 < Files.Count)
                     {
                         var suffix = ".jpg";
                         // 为进行绑定
@@ -693,7 +693,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
                         string tempFilePath = Path.GetTempPath() + temp + suffix;
                         File.Copy(Files[j + 1], tempFilePath, true);
                         ScreenFilePath = Files[j + 1];
-                        ToooltipFilepath = Files[j + 1];
+                        TooltipFilePath = Files[j + 1];
                         ReloadFile(tempFilePath);
                         ViewMode = ViewMode.Custom;
                         ViewMode = ViewMode.Original;
