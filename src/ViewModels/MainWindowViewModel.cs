@@ -148,7 +148,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         /// <summary>
         /// 旋转
         /// </summary>
-        private int mainwindowrotateangle = 90;
+        private int mainWindowRotateAngle = 90;
         /// <summary>
         /// Gets or sets the main window rotate angle.
         /// </summary>
@@ -157,20 +157,20 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         {
             get
             {
-                return mainwindowrotateangle;
+                return mainWindowRotateAngle;
             }
 
             set
             {
-                mainwindowrotateangle = value;
+                mainWindowRotateAngle = value;
                 RaisePropertyChanged("MainWindowRotateAngle");
             }
         }
 
         /// <summary>
-        /// The mainWindoworiginalVisibility
+        /// The mainWindowOriginalVisibility
         /// </summary>
-        private Visibility mainWindoworiginalVisibility = Visibility.Visible;
+        private Visibility mainWindowOriginalVisibility = Visibility.Visible;
         /// <summary>
         /// Gets or sets the main window original visibility.
         /// </summary>
@@ -179,20 +179,20 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         {
             get
             {
-                return mainWindoworiginalVisibility;
+                return mainWindowOriginalVisibility;
             }
 
             set
             {
-                mainWindoworiginalVisibility = value;
+                mainWindowOriginalVisibility = value;
                 RaisePropertyChanged("MainWindowOriginalVisibility");
             }
         }
 
         /// <summary>
-        /// The MainWindowoptimalVisibility
+        /// The mainWindowOptimalVisibility
         /// </summary>
-        private Visibility MainWindowoptimalVisibility = Visibility.Collapsed;
+        private Visibility mainWindowOptimalVisibility = Visibility.Collapsed;
         /// <summary>
         /// Gets or sets the main window optimal visibility.
         /// </summary>
@@ -201,12 +201,12 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         {
             get
             {
-                return MainWindowoptimalVisibility;
+                return mainWindowOptimalVisibility;
             }
 
             set
             {
-                MainWindowoptimalVisibility = value;
+                mainWindowOptimalVisibility = value;
                 RaisePropertyChanged("MainWindowOptimalVisibility");
             }
         }
@@ -270,7 +270,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         }
 
         /// <summary>
-        /// The ToP
+        /// The paths of the temp copies, one for each loaded file
         /// </summary>
         public List<string> TEMP = new List<string>();
 

@@ -192,7 +192,7 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
             }
         }
 
-        private int rotateangle;
+        private int rotateAngle;
        /// <summary>
        /// 旋转角度
        /// </summary>
@@ -200,12 +200,12 @@ namespace LanleVel.Controls.PictureCompare.ViewModels
         {
             get
             {
-                return rotateangle;
+                return rotateAngle;
             }
 
             set
             {
-                rotateangle = value;
+                rotateAngle = value;
                 this.RaisePropertyChanged("RotateAngle");
             }
 
